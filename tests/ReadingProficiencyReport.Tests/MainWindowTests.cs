@@ -1,0 +1,65 @@
+using System.Windows.Forms;
+using Xunit;
+
+namespace ReadingProficiencyReport.Tests
+{
+    public class MainWindowTests : SampleSchool
+    {
+        const string Criterion = "INSERT INTO SubjectCriteria (Subjectid, Grade, DataYear, SubHeading, Description) ";
+
+        void AddCriteria(int count, int year)
+        {
+            Sql("WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < " + count + ") " + Criterion +
+                "SELECT 1, 1, " + year + ", 'Term2', 'Early Grade Reading Assessment' FROM n;");
+        }
+
+        [Fact]
+        public void StartShowsTheRegistryDatabaseAndOffersAddTasks()
+        {
+            Main main = Show(new Main());
+
+            Assert.Equal("Reading Proficiency & EGRA Report (1.0)", main.Text);
+            Assert.Equal(Database, Field<TextBox>(main, "txtBrowseDB").Text);
+            Assert.True(Field<Button>(main, "btnAddTasks").Enabled);
+            Assert.False(Field<Button>(main, "btnPrint").Enabled);
+        }
+
+        [Fact]
+        public void StartOffersPrintOnlyWithExactly200CriteriaForTheReportYear()
+        {
+            AddCriteria(200, 2025);
+            Assert.False(Field<Button>(Show(new Main()), "btnPrint").Enabled);
+
+            AddCriteria(200, 2026);
+            Main main = Show(new Main());
+            Assert.True(Field<Button>(main, "btnPrint").Enabled);
+            Assert.False(Field<Button>(main, "btnAddTasks").Enabled);
+
+            AddCriteria(1, 2026);
+            Assert.False(Field<Button>(Show(new Main()), "btnPrint").Enabled);
+        }
+
+        [Fact]
+        public void CancellingBrowseKeepsTheRegistryDatabase()
+        {
+            Main main = Show(new Main());
+            Field<TextBox>(main, "txtBrowseDB").Text = "";
+
+            var said = ClosingModals(Field<Button>(main, "btnBrowse").PerformClick);
+
+            Assert.Single(said);
+            Assert.Equal(Database, Field<TextBox>(main, "txtBrowseDB").Text);
+            Assert.True(Field<Button>(main, "btnAddTasks").Enabled);
+        }
+
+        [Fact]
+        public void ExitClosesTheProgram()
+        {
+            Main main = Show(new Main());
+
+            Field<Button>(main, "btnExit").PerformClick();
+
+            WaitFor(() => !main.Visible);
+        }
+    }
+}

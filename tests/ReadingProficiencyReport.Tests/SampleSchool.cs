@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ReadingProficiencyReport.Tests
+{
+    /// <summary>
+    /// A sample school made the setup script's way, in a folder of its own, with the registry
+    /// pointing at it; and the means to drive the program's forms as a person would.
+    /// </summary>
+    public abstract class SampleSchool : IDisposable
+    {
+        static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+
+        protected readonly string Folder = Path.Combine(Path.GetTempPath(), "rpr-tests-" + Guid.NewGuid().ToString("N"));
+        protected readonly string Database;
+        protected readonly List<Form> Forms = new List<Form>();
+
+        protected SampleSchool()
+        {
+            Database = Run("bash", Path.Combine(Root, "stubs/sams/setup.sh") + " " + Folder).Trim();
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        }
+
+        public void Dispose()
+        {
+            foreach (Form form in Forms)
+                form.Dispose();
+            Directory.Delete(Folder, true);
+        }
+
+        protected static string Run(string file, string arguments, string input = "")
+        {
+            ProcessStartInfo start = new ProcessStartInfo(file, arguments)
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            using (Process process = Process.Start(start))
+            {
+                process.StandardInput.Write(input);
+                process.StandardInput.Close();
+                string output = process.StandardOutput.ReadToEnd();
+                string error = process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                if (process.ExitCode != 0)
+                    throw new InvalidOperationException(file + " failed: " + error);
+                return output;
+            }
+        }
+
+        /// <summary>Runs SQL on the sample database with sqlite3 and gives what it printed.</summary>
+        protected string Sql(string sql)
+        {
+            return Run("sqlite3", Database, sql).Trim();
+        }
+
+        protected T Show<T>(T form) where T : Form
+        {
+            Forms.Add(form);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        protected static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>
+        /// Runs the action while closing each modal window that it opens, and gives what each said:
+        /// "caption: text" for a message box, the title for any other dialog.
+        /// </summary>
+        protected static List<string> ClosingModals(Action action)
+        {
+            List<string> said = new List<string>();
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        said.Add(text == null ? form.Text : form.Text + ": " + text.GetValue(form));
+                        form.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return said;
+        }
+
+        /// <summary>Lets the program's own message loop run until the condition holds.</summary>
+        protected static void WaitFor(Func<bool> condition)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(30);
+            while (!condition() && DateTime.Now < deadline)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(condition(), "timed out");
+        }
+    }
+}
