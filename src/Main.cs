@@ -334,9 +334,9 @@ namespace ReadingProficiencyReport
                         // Validate against Reading Proficiency rules
                         else if (taskType == "Reading Proficiency")
                         {
-                            // Every Reading Proficiency activity is expected to total 3, whatever
-                            // the grade or subject.
-                            validMax = 3;
+                            // Comprehension and Prosody total 3; Passage depends on the grade and
+                            // the language group.
+                            validMax = GetReadingProficiencyExpected(grade, activity, subjectName);
                         }
 
                         // Compare
