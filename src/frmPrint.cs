@@ -599,15 +599,15 @@ namespace ReadingProficiencyReport
             string sGrade = "";
             int iGrade = 0;
 
-            // "Grade R" or any unrecognised label becomes 0.
-            sGrade = GetGradeFromSelection(cbxGrade.SelectedItem.ToString());
-            iGrade = Convert.ToInt32(sGrade);
-
             if (cbxYear.SelectedIndex != -1
                 && cbxGrade.SelectedIndex != -1
                 && cbxClass.SelectedIndex != -1
                 && cbxCycle.SelectedIndex != -1)
             {
+                // "Grade R" or any unrecognised label becomes 0.
+                sGrade = GetGradeFromSelection(cbxGrade.SelectedItem.ToString());
+                iGrade = Convert.ToInt32(sGrade);
+
                 // With no learners loaded, either because Go was not pressed or the class is
                 // empty, printing does nothing and shows no message.
                 if (gridLearners.Rows.Count > 0 && !gridLearners.Rows[0].IsNewRow)

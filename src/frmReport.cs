@@ -73,6 +73,7 @@ namespace ReadingProficiencyReport
                     // connection of its own.
                     rptFoundation.DataSourceConnections.Clear();
                     rptFoundation.SetDataSource(getDS());
+                    if (LoadSchoolLogoSettings()) SetReportImage(rptFoundation);
                                
 
                     crViewer.RefreshReport();
@@ -85,6 +86,7 @@ namespace ReadingProficiencyReport
 
                     rptIntermediate.DataSourceConnections.Clear();
                     rptIntermediate.SetDataSource(getDS());
+                    if (LoadSchoolLogoSettings()) SetReportImage(rptIntermediate);
 
                     crViewer.ReportSource = rptIntermediate;
                     crViewer.Zoom(100);

@@ -10,17 +10,17 @@ namespace ReadingProficiencyReport.Tests
     {
         List<string> AddTasks(Main main)
         {
-            return ClosingModals(() =>
+            return Said(ClosingModals(() =>
             {
                 Field<Button>(main, "btnAddTasks").PerformClick();
                 WaitFor(() => !Field<PictureBox>(main, "pbxLoading").Visible);
-            });
+            }));
         }
 
         List<string> PrintLearnerReport()
         {
             Main main = Show(new Main());
-            List<string> said = ClosingModals(Field<Button>(main, "btnPrint").PerformClick);
+            List<string> said = Said(ClosingModals(Field<Button>(main, "btnPrint").PerformClick));
             Assert.False(main.Visible);
             Forms.AddRange(Application.OpenForms.OfType<frmPrint>().Where(form => form.Visible));
             Assert.Single(Application.OpenForms.OfType<frmPrint>(), form => form.Visible);

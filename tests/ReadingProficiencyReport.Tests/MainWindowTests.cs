@@ -45,7 +45,7 @@ namespace ReadingProficiencyReport.Tests
             Main main = Show(new Main());
             Field<TextBox>(main, "txtBrowseDB").Text = "";
 
-            var said = ClosingModals(Field<Button>(main, "btnBrowse").PerformClick);
+            var said = Said(ClosingModals(Field<Button>(main, "btnBrowse").PerformClick));
 
             Assert.Single(said);
             Assert.Equal(Database, Field<TextBox>(main, "txtBrowseDB").Text);

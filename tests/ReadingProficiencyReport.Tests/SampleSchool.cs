@@ -20,7 +20,9 @@ namespace ReadingProficiencyReport.Tests
     {
         static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
 
-        protected readonly string Folder = Path.Combine(Path.GetTempPath(), "rpr-tests-" + Guid.NewGuid().ToString("N"));
+        // One folder for every test: the program keeps the registry values it has read, so each
+        // new sample school stands where the last one stood.
+        protected readonly string Folder = Path.Combine(Path.GetTempPath(), "rpr-tests-school");
         protected readonly string Database;
         protected readonly List<Form> Forms = new List<Form>();
 
@@ -79,27 +81,35 @@ namespace ReadingProficiencyReport.Tests
         }
 
         /// <summary>
-        /// Runs the action while closing each modal window that it opens, and gives what each said:
-        /// "caption: text" for a message box, the title for any other dialog.
+        /// Runs the action while closing each modal window that it opens, and gives those windows.
         /// </summary>
-        protected static List<string> ClosingModals(Action action)
+        protected static List<Form> ClosingModals(Action action)
         {
-            List<string> said = new List<string>();
+            List<Form> closed = new List<Form>();
             using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
             {
                 timer.Tick += (sender, e) =>
                 {
                     foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                     {
-                        FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                        said.Add(text == null ? form.Text : form.Text + ": " + text.GetValue(form));
+                        closed.Add(form);
                         form.Close();
                     }
                 };
                 timer.Start();
                 action();
             }
-            return said;
+            return closed;
+        }
+
+        /// <summary>What each modal window said: "caption: text" for a message box, else its title.</summary>
+        protected static List<string> Said(List<Form> modals)
+        {
+            return modals.Select(form =>
+            {
+                FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                return text == null ? form.Text : form.Text + ": " + text.GetValue(form);
+            }).ToList();
         }
 
         /// <summary>Lets the program's own message loop run until the condition holds.</summary>
