@@ -80,16 +80,9 @@ namespace System.Data.OleDb
         }
     }
 
+    /// <summary>Its name is not kept: parameters are bound by position.</summary>
     public class OleDbParameter
     {
-        public OleDbParameter(string name, object value)
-        {
-            ParameterName = name;
-            Value = value;
-        }
-
-        public string ParameterName { get; }
-
         public OleDbType? OleDbType { get; set; }
 
         public object Value { get; set; }
@@ -99,7 +92,7 @@ namespace System.Data.OleDb
     {
         public OleDbParameter AddWithValue(string parameterName, object value)
         {
-            OleDbParameter parameter = new OleDbParameter(parameterName, value);
+            OleDbParameter parameter = new OleDbParameter { Value = value };
             Add(parameter);
             return parameter;
         }

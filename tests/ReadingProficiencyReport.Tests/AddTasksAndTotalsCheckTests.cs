@@ -29,9 +29,9 @@ namespace ReadingProficiencyReport.Tests
 
         void ChangeTotal(string activity, int grade, string subject, int total)
         {
-            Sql("UPDATE SubjectCriteriaActivities SET RawMark = " + total + " WHERE Activity = '" + activity + "' AND CriterionID IN " +
-                "(SELECT CriterionId FROM SubjectCriteria C JOIN Subjects S ON C.Subjectid = S.Id WHERE C.Grade = " + grade +
-                " AND C.SubHeading = 'Term2' AND S.Name LIKE '" + subject + " (%');");
+            Sql("UPDATE SubjectCriteriaActivities SET RawMark = @p0 WHERE Activity = @p1 AND CriterionID IN " +
+                "(SELECT CriterionId FROM SubjectCriteria C JOIN Subjects S ON C.Subjectid = S.Id WHERE C.Grade = @p2 " +
+                "AND C.SubHeading = 'Term2' AND S.Name LIKE @p3 || ' (%');", total, activity, grade, subject);
         }
 
         [Fact]
@@ -42,8 +42,8 @@ namespace ReadingProficiencyReport.Tests
             List<string> said = AddTasks(main);
 
             Assert.Equal(new[] { "Complete: The tasks where successfully added.\n\nPlease go to SA-SAMS on 12.3.11 to see your added tasks.\n\nThank you!!!" }, said);
-            Assert.Equal("72|128", Sql("SELECT SUM(Description = 'Early Grade Reading Assessment'), SUM(Description = 'Reading Proficiency') FROM SubjectCriteria WHERE DataYear = 2026;"));
-            Assert.Equal("432|384", Sql("SELECT SUM(C.Grade <= 3), SUM(C.Grade >= 4) FROM SubjectCriteriaActivities A JOIN SubjectCriteria C ON A.CriterionID = C.CriterionId;"));
+            Assert.Equal("72|128", Sql("SELECT SUM(Description = 'Early Grade Reading Assessment') || '|' || SUM(Description = 'Reading Proficiency') FROM SubjectCriteria WHERE DataYear = 2026;"));
+            Assert.Equal("432|384", Sql("SELECT SUM(C.Grade <= 3) || '|' || SUM(C.Grade >= 4) FROM SubjectCriteriaActivities A JOIN SubjectCriteria C ON A.CriterionID = C.CriterionId;"));
             Assert.True(main.IsTasksAdded());
             Assert.True(Field<Button>(main, "btnPrint").Enabled);
             Assert.False(Field<Button>(main, "btnAddTasks").Enabled);

@@ -5,12 +5,11 @@ namespace ReadingProficiencyReport.Tests
 {
     public class MainWindowTests : SampleSchool
     {
-        const string Criterion = "INSERT INTO SubjectCriteria (Subjectid, Grade, DataYear, SubHeading, Description) ";
-
         void AddCriteria(int count, int year)
         {
-            Sql("WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < " + count + ") " + Criterion +
-                "SELECT 1, 1, " + year + ", 'Term2', 'Early Grade Reading Assessment' FROM n;");
+            Sql("WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < @p0) " +
+                "INSERT INTO SubjectCriteria (Subjectid, Grade, DataYear, SubHeading, Description) " +
+                "SELECT 1, 1, @p1, 'Term2', 'Early Grade Reading Assessment' FROM n;", count, year);
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Mono.Data.Sqlite;
 using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -39,19 +40,16 @@ namespace ReadingProficiencyReport.Tests
             Directory.Delete(Folder, true);
         }
 
-        protected static string Run(string file, string arguments, string input = "")
+        static string Run(string file, string arguments)
         {
             ProcessStartInfo start = new ProcessStartInfo(file, arguments)
             {
                 UseShellExecute = false,
-                RedirectStandardInput = true,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
             using (Process process = Process.Start(start))
             {
-                process.StandardInput.Write(input);
-                process.StandardInput.Close();
                 string output = process.StandardOutput.ReadToEnd();
                 string error = process.StandardError.ReadToEnd();
                 process.WaitForExit();
@@ -61,10 +59,20 @@ namespace ReadingProficiencyReport.Tests
             }
         }
 
-        /// <summary>Runs SQL on the sample database with sqlite3 and gives what it printed.</summary>
-        protected string Sql(string sql)
+        /// <summary>
+        /// Runs SQL on the sample database with the values bound to @p0, @p1 …, and gives the first
+        /// column of the first row that it selects.
+        /// </summary>
+        protected object Sql(string sql, params object[] values)
         {
-            return Run("sqlite3", Database, sql).Trim();
+            using (SqliteConnection connection = new SqliteConnection("Data Source=" + Database))
+            using (SqliteCommand command = new SqliteCommand(sql, connection))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                connection.Open();
+                return command.ExecuteScalar();
+            }
         }
 
         protected T Show<T>(T form) where T : Form
