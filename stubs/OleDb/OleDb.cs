@@ -143,6 +143,8 @@ namespace System.Data.OleDb
         {
         }
 
+        private const string Ambiguous = "ambiguous column name: ";
+
         /// <summary>
         /// Runs the statement, carried over to SQLite with its parameters bound by position.
         /// </summary>
@@ -155,9 +157,9 @@ namespace System.Data.OleDb
                 {
                     return run(Bind(sql));
                 }
-                catch (SqliteException e) when (e.Message.Contains("ambiguous column name: "))
+                catch (SqliteException e) when (e.Message.Contains(Ambiguous))
                 {
-                    string field = e.Message.Substring(e.Message.IndexOf("ambiguous column name: ") + 23).Trim();
+                    string field = e.Message.Substring(e.Message.IndexOf(Ambiguous) + Ambiguous.Length).Trim();
                     return run(Bind(JetSql.QualifySharedField(sql, field)));
                 }
             }

@@ -14,8 +14,8 @@ using Xunit;
 namespace ReadingProficiencyReport.Tests
 {
     /// <summary>
-    /// A sample school made the setup script's way, in a folder of its own, with the registry
-    /// pointing at it; and the means to drive the program's forms as a person would.
+    /// A sample school made the setup script's way, with the registry pointing at it; and the
+    /// means to drive the program's forms as a person would.
     /// </summary>
     public abstract class SampleSchool : IDisposable
     {
