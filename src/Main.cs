@@ -122,10 +122,12 @@ namespace ReadingProficiencyReport
 
             // Open the SA-SAMS registry key to fetch database path
             Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\VB and VBA Program Settings\\MivatiaEmis\\Startup", false); // false for read-only
-            DefaultSamsPath = rk.GetValue("Database") as string;
+            DefaultSamsPath = rk?.GetValue("Database") as string;
             BrowsedDBPath = DefaultSamsPath;
+            rk?.Close();
 
-            ConnectToSAMSdb(); // Connect to the SA-SAMS database
+            if (!ConnectToSAMSdb()) // Connect to the SA-SAMS database
+                return;
             txtBrowseDB.Text = BrowsedDBPath; // Display the current database path
 
             // Exactly one of Add Tasks and Print is enabled, depending on whether this year's
@@ -144,16 +146,14 @@ namespace ReadingProficiencyReport
                 btnAddTasks.Enabled = false;
                 btnAddTasks.BackColor = SystemColors.ButtonFace;
             }
-
-            rk.Close();
         }
 
 
         /// <summary>
         /// Uses the Jet 4.0 provider, which opens .mdb files and runs only in a 32-bit process.
-        /// Application.Exit returns to its caller, so code after this call still runs.
+        /// Application.Exit returns to its caller, so false tells the caller to stop.
         /// </summary>
-        public void ConnectToSAMSdb()
+        public bool ConnectToSAMSdb()
         {
             // Construct the connection string to connect to Microsoft Access database
             if (!string.IsNullOrEmpty(BrowsedDBPath))
@@ -168,9 +168,10 @@ namespace ReadingProficiencyReport
                                 MessageBoxButtons.OK,
                                 MessageBoxIcon.Warning);
                 Application.Exit(); // Closes the application
+                return false;
             }
 
-
+            return true;
         }
 
 
@@ -246,7 +247,8 @@ namespace ReadingProficiencyReport
             }
 
             this.Text = "Reading Proficiency Report (" + configAppSettings.GetValue("Version", typeof(string)) + ")";
-            ConnectToSAMSdb();
+            if (!ConnectToSAMSdb())
+                return;
             txtBrowseDB.Text = BrowsedDBPath;
 
             if (IsTasksAdded() == false)

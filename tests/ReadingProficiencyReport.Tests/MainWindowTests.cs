@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 
 namespace ReadingProficiencyReport.Tests
@@ -36,6 +40,21 @@ namespace ReadingProficiencyReport.Tests
 
             AddCriteria(1, 2026);
             Assert.False(Field<Button>(Show(new Main()), "btnPrint").Enabled);
+        }
+
+        [Fact]
+        public void StartWithoutTheRegistryKeySaysSoAndGoesNoFurther()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\VB and VBA Program Settings\MivatiaEmis\Startup");
+            List<Exception> errors = new List<Exception>();
+            ThreadExceptionEventHandler thrown = (sender, e) => errors.Add(e.Exception);
+            Application.ThreadException += thrown;
+
+            var said = Said(ClosingModals(() => Show(new Main())));
+            Application.ThreadException -= thrown;
+
+            Assert.Equal(new[] { "No Database Path: The 'Database' value was not found in the SA-SAMS registry key." }, said);
+            Assert.Empty(errors);
         }
 
         [Fact]
