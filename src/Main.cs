@@ -286,14 +286,14 @@ namespace ReadingProficiencyReport
                 using (OleDbCommand cmd = new OleDbCommand())
                 {
                     // SubjectName is Name cut at the first "(" and trimmed, so "English Home
-                    // Language (HL)" becomes "English Home Language". The expected-total lookups
-                    // match on it.
+                    // Language (HL)" becomes "English Home Language"; a name with no "(" is kept
+                    // whole. The expected-total lookups match on it.
                     cmd.Connection = cnnFrom;
 
                     // We grab subject name, activity, year, and raw mark. 
                     // Expected totals are checked below.
                     cmd.CommandText = @"SELECT SC.Description, SC.Grade, S.Name, SCA.Activity, 
-                               Trim(Left(S.Name, InStr(1, S.Name, '(') - 1)) AS SubjectName, 
+                               Trim(Left(S.Name, InStr(1, S.Name + '(', '(') - 1)) AS SubjectName, 
                                SC.DataYear, SCA.RawMark 
                                FROM (SubjectCriteria SC 
                                INNER JOIN Subjects S ON SC.Subjectid = S.Id) 

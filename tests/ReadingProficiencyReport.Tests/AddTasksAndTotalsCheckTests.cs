@@ -94,6 +94,15 @@ namespace ReadingProficiencyReport.Tests
             Assert.Empty(PrintLearnerReport());
         }
 
+        [Fact]
+        public void ASubjectNameWithoutABracketIsCheckedByItsWholeName()
+        {
+            AddTasks(Show(new Main()));
+            Sql("UPDATE Subjects SET Name = 'English Home Language' WHERE Name = 'English Home Language (IS)';");
+
+            Assert.Empty(PrintLearnerReport());
+        }
+
         [Theory]
         [InlineData("Passage", "Afrikaans Home Language", 64)]
         [InlineData("Passage", "IsiXhosa Home Language", 53)]
