@@ -156,9 +156,8 @@ namespace ReadingProficiencyReport
         {
             if (cbxGrade.SelectedItem != null)
             {
-                // Nothing is loaded unless more than one grade is listed, so with a single grade
-                // the class and cycle lists stay as they were.
-                if (cbxGrade.Items.Count > 1)
+                // Classes and cycles load whenever a grade is listed, a school's only grade too.
+                if (cbxGrade.Items.Count > 0)
                 {
                     string selectedItem = GetGradeFromSelection(cbxGrade.SelectedItem.ToString());
 

@@ -106,6 +106,18 @@ namespace ReadingProficiencyReport.Tests
         }
 
         [Fact]
+        public void ASchoolWithOneGradeListsItsClassesAndCyclesToo()
+        {
+            Sql("DELETE FROM Classes WHERE Grade <> 4;");
+            frmPrint print = OpenPrintScreen();
+
+            Choose(print, "Grade 4");
+
+            Assert.Equal(new[] { "All", "4A", "4B" }, Field<ComboBox>(print, "cbxClass").Items.Cast<string>());
+            Assert.Equal(new[] { "Term2 : Intermediate", "Term4 : Intermediate" }, Field<ComboBox>(print, "cbxCycle").Items.Cast<string>());
+        }
+
+        [Fact]
         public void GoListsTheClassesCurrentLearners()
         {
             frmPrint print = ListLearners("Grade 4", "4A", "Term2 : Intermediate");
