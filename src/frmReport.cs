@@ -239,6 +239,7 @@ namespace ReadingProficiencyReport
             if (rk != null)
             {
                 string keyValue = rk.GetValue("SASAMSInterfacePath") as string;
+                rk.Close();
                 if (!string.IsNullOrEmpty(keyValue))
                 {
                     // Extract folder path
@@ -247,10 +248,6 @@ namespace ReadingProficiencyReport
                     // Construct the final file path (e.g., "D:\AppBase\EMIS_Images\ATP_Picture.bmp")
                     return System.IO.Path.Combine(folderPath, GetEMISno() + "_Picture.bmp");
                 }
-
-              
-
-                rk.Close();
             }
             return null;
         }
@@ -275,6 +272,7 @@ namespace ReadingProficiencyReport
                 if (reader_1.HasRows == true && reader_1.Read())
                 {
                     vEMIS = reader_1["Emis"].ToString();
+                    reader_1.Close();
                     return vEMIS;
                 }
 
