@@ -228,8 +228,8 @@ namespace ReadingProficiencyReport
             {
                 string keyValue = rk.GetValue("Database") as string;
                 BrowsedDBPath = keyValue;
-                string filepath = Path.GetDirectoryName(BrowsedDBPath);
-                browse.InitialDirectory = filepath; // Load path to where we want to browse
+                string folderPath = Path.GetDirectoryName(BrowsedDBPath);
+                browse.InitialDirectory = folderPath; // Load path to where we want to browse
                 browse.Filter = "Access Databases (*.mdb)|*.mdb|All files (*.*)|*.*";
 
                 if (!string.IsNullOrEmpty(keyValue))

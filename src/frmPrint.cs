@@ -95,12 +95,12 @@ namespace ReadingProficiencyReport
         public void LoadDataYear()
         {
             int iCurrYear = DateTime.Now.Year;
-            // iFinalYear is how many years back to go. With ReportYear three years before the
-            // current year it is 3, and the loop lists four years, newest first. If ReportYear is
-            // later than the current year, nothing is added and setting SelectedIndex to 0 throws.
-            int iFinalYear = iCurrYear - iDataYear;
+            // With ReportYear three years before the current year, iYearsBack is 3 and the loop
+            // lists four years, newest first. If ReportYear is later than the current year,
+            // nothing is added and setting SelectedIndex to 0 throws.
+            int iYearsBack = iCurrYear - iDataYear;
 
-            for (int n = 0; n <= iFinalYear; ++n)
+            for (int n = 0; n <= iYearsBack; ++n)
                 cbxYear.Items.Add(iCurrYear - n);
 
             cbxYear.SelectedIndex = 0;
@@ -415,12 +415,12 @@ namespace ReadingProficiencyReport
             gridLearners.Columns.Add(colName);
 
          
-            DataGridViewTextBoxColumn colGrade = new DataGridViewTextBoxColumn();
-            colGrade.DataPropertyName = "ID";
-            colGrade.HeaderText = "ID";
-            colGrade.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            colGrade.Visible = false;
-            gridLearners.Columns.Add(colGrade);
+            DataGridViewTextBoxColumn colID = new DataGridViewTextBoxColumn();
+            colID.DataPropertyName = "ID";
+            colID.HeaderText = "ID";
+            colID.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+            colID.Visible = false;
+            gridLearners.Columns.Add(colID);
 
             // Set data source
             gridLearners.DataSource = dt;
@@ -594,7 +594,7 @@ namespace ReadingProficiencyReport
             string sReportName = "";
             string sReport = "";
             bool bPrintSelected = false;
-            string sClassFilter = "";
+            string sMultiLearnerCommand = "";
             string sGrade = "";
             int iGrade = 0;
 
@@ -624,16 +624,16 @@ namespace ReadingProficiencyReport
                         sReport = "Reading Proficiency Report";
                     }
 
-                    // With Whole Class chosen, sClassFilter stays empty and bPrintSelected stays
-                    // false. With Selected Learner/s chosen but nothing parseable ticked,
-                    // bPrintSelected is true while the filter is empty.
+                    // With Whole Class chosen, sMultiLearnerCommand stays empty and bPrintSelected
+                    // stays false. With Selected Learner/s chosen but nothing parseable ticked,
+                    // bPrintSelected is true while the command is empty.
                     if (radMultiLearners.Checked)
                     {
                         bPrintSelected = true;
-                        sClassFilter = getSelectedLearnersPrintReport(iGrade, cbxClass.SelectedItem.ToString());
+                        sMultiLearnerCommand = getSelectedLearnersPrintReport(iGrade, cbxClass.SelectedItem.ToString());
                     }
 
-                    frmReport frm = new frmReport(conn, sReportName, cbxClass.SelectedItem.ToString(), iGrade, sClassFilter, bPrintSelected);
+                    frmReport frm = new frmReport(conn, sReportName, cbxClass.SelectedItem.ToString(), iGrade, sMultiLearnerCommand, bPrintSelected);
                     frm.Text = sReport;
                     // ShowDialog blocks until the report window closes. Every query here has
                     // already closed conn before it is handed over.
@@ -674,7 +674,7 @@ namespace ReadingProficiencyReport
                 }
             }
 
-            string sFilter = "";
+            string sCommand = "";
 
             if (idList.Count > 0)
             {
@@ -686,7 +686,7 @@ namespace ReadingProficiencyReport
                 // For ticked IDs 14, 27 and 31 this gives "14,27,31".
                 string sIDFilter = string.Join(",", idList);
 
-                sFilter = "SELECT AllActivities.LearnerId,  Learner_Info.AccessionNo, Learner_Info.SName, Learner_Info.FName, AllActivities.Grade, " +
+                sCommand = "SELECT AllActivities.LearnerId,  Learner_Info.AccessionNo, Learner_Info.SName, Learner_Info.FName, AllActivities.Grade, " +
                             " Classes.ClassName, AllActivities.Name, AllActivities.Subjectid, AllActivities.Activity, AllActivities.LanguageType, " +
                             "Max(IIf([SubHeading] = 'Term2', [RawMark])) AS Mark_Term2, Max(IIf([SubHeading] = 'Term2', [Total])) AS Total_Term2, " +
                             "Max(IIf([SubHeading] = 'Term4', [RawMark])) AS Mark_Term4, Max(IIf([SubHeading] = 'Term4', [Total])) AS Total_Term4 " +
@@ -718,12 +718,12 @@ namespace ReadingProficiencyReport
                 // This closes the parentheses opened in the WHERE clause above, so the two pieces
                 // must be edited together. GROUP BY repeats every non-aggregated column of the
                 // SELECT list.
-                sFilter = sFilter + " AND (AllActivities.LearnerId IN (" + sIDFilter + "))) " +
+                sCommand = sCommand + " AND (AllActivities.LearnerId IN (" + sIDFilter + "))) " +
                                  "GROUP BY AllActivities.LearnerId, Learner_Info.AccessionNo, Learner_Info.SName, Learner_Info.FName, AllActivities.Grade, " +
                                  "Classes.ClassName, AllActivities.Name, AllActivities.Subjectid, AllActivities.Activity, AllActivities.LanguageType";
             }
 
-                return sFilter;
+                return sCommand;
 
         }
 
