@@ -281,7 +281,6 @@ namespace ReadingProficiencyReport
                     comm.Parameters.AddWithValue("@Year", iDataYear);
 
 
-                    DataTable data = new DataTable();
                     reader = comm.ExecuteReader();
 
                     // Text is cleared as well, so a cycle shown for the previous grade is not left

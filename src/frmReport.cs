@@ -60,10 +60,6 @@ namespace ReadingProficiencyReport
             if (conn.State == ConnectionState.Closed )
                 conn.Open();
 
-            var sConnString = conn.ConnectionString;
-
-            var objOleDbConnBuilder = new OleDbConnectionStringBuilder(sConnString);
-
             switch (sReportPhase)
             {   
                 case "FoundationReport":

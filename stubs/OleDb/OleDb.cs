@@ -33,14 +33,6 @@ namespace System.Data.OleDb
         }
     }
 
-    public class OleDbConnectionStringBuilder : DbConnectionStringBuilder
-    {
-        public OleDbConnectionStringBuilder(string connectionString)
-        {
-            ConnectionString = connectionString;
-        }
-    }
-
     public class OleDbConnection
     {
         internal readonly SqliteConnection Sqlite = new SqliteConnection();
@@ -54,7 +46,7 @@ namespace System.Data.OleDb
                 connectionString = value;
                 Sqlite.ConnectionString = new SqliteConnectionStringBuilder
                 {
-                    DataSource = (string)new OleDbConnectionStringBuilder(value)["Data Source"],
+                    DataSource = (string)new DbConnectionStringBuilder { ConnectionString = value }["Data Source"],
                     FailIfMissing = true
                 }.ToString();
             }
