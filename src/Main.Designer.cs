@@ -107,7 +107,7 @@ namespace ReadingProficiencyReport
             // 
             // pbxLoading
             // 
-            this.pbxLoading.Image = global::ReadingProficiencyReport.Properties.Resources.Animation___1745936239584;
+            this.pbxLoading.Image = global::ReadingProficiencyReport.Properties.Resources.LoadingAnimation;
             this.pbxLoading.Location = new System.Drawing.Point(207, 180);
             this.pbxLoading.Name = "pbxLoading";
             this.pbxLoading.Size = new System.Drawing.Size(62, 43);

@@ -27,7 +27,7 @@ namespace ReadingProficiencyReport
         public Main()
         {
             InitializeComponent();
-            pbxLoading.Image = Properties.Resources.Animation___1745936239584; // Assign GIF to pictureBox
+            pbxLoading.Image = Properties.Resources.LoadingAnimation; // Assign GIF to pictureBox
             pbxLoading.Visible = false; // Hide it initially
         }
 
